@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace YFM
+{
+    public partial class App : Application
+    {
+    }
+}
