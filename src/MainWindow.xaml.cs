@@ -60,24 +60,21 @@ namespace YFM
                     {
 
                     }
-                    // The list is cleared before the loop, so the removal loop never runs;
-                    // removing inside a foreach over Items would throw, and the outer catch would
-                    // swallow it.
+                    // Clearing a list with a selected item raises SelectionChanged at once, and
+                    // that nested call lists CurrentDir (or restores it to the folder of a chosen
+                    // file). The second Clear removes what it listed, and CurrentDir is listed
+                    // below, so every entry appears once.
                     ListView_Files.Items.Clear();
-                    foreach (var item in ListView_Files.Items)
-                    {
-                        ListView_Files.Items.Remove(item);
-                    }
                     ListView_Files.Items.Clear();
                     // Перебираем все файлы и папки
-                    foreach (string d in Directory.GetDirectories(path))
+                    foreach (string d in Directory.GetDirectories(CurrentDir))
                     {
                         // и добавляем их в поле списка
-                        ListView_Files.Items.Add(d.Replace(path, ""));
+                        ListView_Files.Items.Add(d.Replace(CurrentDir, ""));
                     }
-                    foreach (string f in Directory.GetFiles(path))
+                    foreach (string f in Directory.GetFiles(CurrentDir))
                     {
-                        ListView_Files.Items.Add(f.Replace(path, ""));
+                        ListView_Files.Items.Add(f.Replace(CurrentDir, ""));
                     }
                 }
                 // Если путь не указывает на папку, то попытаемся понять, не является ли он файлом
