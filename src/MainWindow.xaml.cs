@@ -115,7 +115,7 @@ namespace YFM
                     // A missing path falls back to the parent of CurrentDir, or to C:\ at a drive
                     // root. The recursive call can repeat this, but each step moves up one level
                     // and stops at the root.
-                    CurrentDir = (parent.Parent == null) ? @"C:\" : parent.Parent.FullName + @"\";
+                    CurrentDir = (parent.Parent == null) ? @"C:\" : parent.Parent.FullName.TrimEnd('\\') + @"\";
                     GetFiles(CurrentDir);
                     TextBox_DirPath.Text = CurrentDir;
                 }
@@ -128,7 +128,7 @@ namespace YFM
         private void Button_Go_Click(object sender, RoutedEventArgs e)
         {
             // Отображаем папку, указанную в строке, в поле списка, добавляя к ней \
-            CurrentDir = TextBox_DirPath.Text + @"\";
+            CurrentDir = TextBox_DirPath.Text.TrimEnd('\\') + @"\";
             GetFiles(CurrentDir);
         }
 
@@ -146,7 +146,7 @@ namespace YFM
         {
             DirectoryInfo parent = new DirectoryInfo(CurrentDir);
             // Going up from C:\ gives a null Parent, so the view stays at C:\.
-            CurrentDir = (parent.Parent == null) ? @"C:\" : parent.Parent.FullName + @"\";
+            CurrentDir = (parent.Parent == null) ? @"C:\" : parent.Parent.FullName.TrimEnd('\\') + @"\";
             GetFiles(CurrentDir);
             TextBox_DirPath.Text = CurrentDir;
         }
@@ -181,9 +181,11 @@ namespace YFM
                     File.Delete(CurrentPath);
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, "Y File Manager", MessageBoxButton.OK, MessageBoxImage.Hand);
+            }
 
-            // Errors are swallowed, so the list is reloaded whether or not the delete succeeded.
             GetFiles(CurrentDir);
         }
 
@@ -191,14 +193,18 @@ namespace YFM
         private void Button_Copy_Click(object sender, RoutedEventArgs e)
         {
             // If the dialog is cancelled, it returns an empty string, which makes the copy throw
-            // inside the try.
+            // inside the try; no error is shown then.
             var path = Microsoft.VisualBasic.Interaction.InputBox("Укажите место для копирования:", "Y File Manager", CurrentPath);
 
             try
             {
                 File.Copy(CurrentPath, path);
             }
-            catch { }
+            catch (Exception ex)
+            {
+                if (path != "")
+                    MessageBox.Show(ex.Message, "Y File Manager", MessageBoxButton.OK, MessageBoxImage.Hand);
+            }
 
             GetFiles(CurrentDir);
         }
@@ -220,7 +226,11 @@ namespace YFM
                     File.Move(CurrentPath, path);
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                if (path != "")
+                    MessageBox.Show(ex.Message, "Y File Manager", MessageBoxButton.OK, MessageBoxImage.Hand);
+            }
 
             GetFiles(CurrentDir);
         }
@@ -242,7 +252,11 @@ namespace YFM
                     File.Move(CurrentFile, newFilename);
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                if (newFilename != "")
+                    MessageBox.Show(ex.Message, "Y File Manager", MessageBoxButton.OK, MessageBoxImage.Hand);
+            }
             GetFiles(CurrentDir);
         }
 
@@ -251,11 +265,20 @@ namespace YFM
         {
             var foldername = Microsoft.VisualBasic.Interaction.InputBox("Введите имя папки", "Y File Manager", "");
 
-            if (Directory.Exists(CurrentPath))
+            // An empty name means the prompt was cancelled.
+            if (Directory.Exists(CurrentPath) && foldername != "")
             {
                 // The extra backslash doubles the separator, because CurrentDir already ends with
                 // one. Windows accepts the doubled separator.
-                Directory.CreateDirectory(CurrentDir + @"\" + foldername);
+                try
+                {
+                    Directory.CreateDirectory(CurrentDir + @"\" + foldername);
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message, "Y File Manager", MessageBoxButton.OK, MessageBoxImage.Hand);
+                    return;
+                }
                 CurrentDir = CurrentDir + foldername + @"\";
                 TextBox_DirPath.Text = CurrentDir;
                 GetFiles(CurrentDir);
@@ -267,11 +290,19 @@ namespace YFM
         {
             var foldername = Microsoft.VisualBasic.Interaction.InputBox("Enter file name:", "Y File Manager", "untitled.txt");
 
-            if (Directory.Exists(CurrentPath))
+            // An empty name means the prompt was cancelled.
+            if (Directory.Exists(CurrentPath) && foldername != "")
             {
-                // Dispose closes the handle so the new file can be listed, opened or deleted right
-                // away.
-                File.CreateText(CurrentDir + foldername).Dispose();
+                // CreateNew refuses an existing file instead of emptying it. Dispose closes the
+                // handle so the new file can be listed, opened or deleted right away.
+                try
+                {
+                    new FileStream(CurrentDir + foldername, FileMode.CreateNew).Dispose();
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message, "Y File Manager", MessageBoxButton.OK, MessageBoxImage.Hand);
+                }
                 GetFiles(CurrentDir);
             }
         }
