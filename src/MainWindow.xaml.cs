@@ -288,16 +288,16 @@ namespace YFM
         // Создать файл
         private void Button_New_Click(object sender, RoutedEventArgs e)
         {
-            var foldername = Microsoft.VisualBasic.Interaction.InputBox("Enter file name:", "Y File Manager", "untitled.txt");
+            var filename = Microsoft.VisualBasic.Interaction.InputBox("Enter file name:", "Y File Manager", "untitled.txt");
 
             // An empty name means the prompt was cancelled.
-            if (Directory.Exists(CurrentPath) && foldername != "")
+            if (Directory.Exists(CurrentPath) && filename != "")
             {
                 // CreateNew refuses an existing file instead of emptying it. Dispose closes the
                 // handle so the new file can be listed, opened or deleted right away.
                 try
                 {
-                    new FileStream(CurrentDir + foldername, FileMode.CreateNew).Dispose();
+                    new FileStream(CurrentDir + filename, FileMode.CreateNew).Dispose();
                 }
                 catch (Exception ex)
                 {
