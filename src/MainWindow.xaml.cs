@@ -21,7 +21,7 @@ namespace YFM
         /// directly.
         /// </summary>
         string CurrentDir = Options.Element("main").Element("option").Attribute("DefaultFolder").Value;
-        string pCurrentDir = "";
+        string PreviousDir = "";
         string CurrentFile = "";
         string CurrentPath = "";
 
@@ -49,10 +49,10 @@ namespace YFM
 
                     try
                     {
-                        pCurrentDir = CurrentDir;
+                        PreviousDir = CurrentDir;
                         // The new folder is built from the selected name appended to CurrentDir.
                         // When nothing is selected, SelectedItem is null and the throw is
-                        // swallowed, so CurrentDir stays unchanged while pCurrentDir is already
+                        // swallowed, so CurrentDir stays unchanged while PreviousDir is already
                         // overwritten.
                         CurrentDir = CurrentDir + ListView_Files.SelectedItem.ToString() + @"\";
                     }
@@ -101,7 +101,7 @@ namespace YFM
                     // Opening a file also passed through the selection step that appended the file
                     // name to CurrentDir. This restores the folder saved there, so CurrentDir
                     // keeps pointing at a folder.
-                    CurrentDir = pCurrentDir;
+                    CurrentDir = PreviousDir;
                     CurrentFile = path;
                 }
                 // Когда путь ведет в ниоткуда
